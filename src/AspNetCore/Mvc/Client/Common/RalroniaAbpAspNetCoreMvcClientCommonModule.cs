@@ -1,6 +1,8 @@
 using Ralronia.Abp.AspNetCore.Mvc.Contracts;
 using Ralronia.Abp.NotificationCenter;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
+using Ralronia.Abp.Notifications;
 using Volo.Abp.AspNetCore.Mvc.Client;
 using Volo.Abp.Http.Client;
 using Volo.Abp.Localization;
@@ -44,5 +46,7 @@ public class RalroniaAbpAspNetCoreMvcClientCommonModule : AbpModule
         // are the only place they enter the container.
         context.Services.AddTransient<RalroniaNotificationStoreClientProxy>();
         context.Services.AddTransient<RalroniaNotificationsClientProxy>();
+        context.Services.Replace(ServiceDescriptor.Transient<INotificationStoreAppService, RalroniaNotificationStoreClientProxy>());
+        context.Services.Replace(ServiceDescriptor.Transient<INotificationAppService, RalroniaNotificationsClientProxy>());
     }
 }

@@ -1,0 +1,7 @@
+using Volo.Abp.Modularity;
+
+namespace Ralronia.Abp.AspNetCore.Mvc.Contracts;
+
+public class RalroniaAbpAspNetCoreMvcContractsModule : AbpModule
+{
+}
